@@ -579,7 +579,7 @@ namespace VirtualHaunt
             // Materials are read from the mesh as loaded, before Clean replaces it with a new
             // mesh.
             ExtendedMeshMaterialsSkull = _meshSkull.GetMaterials();
-            _meshSkull = _meshSkull.Clean(CleanType.Backfacing);
+            _meshSkull = _meshSkull.Clean(CleanType.BackFacing);
             // Lighting needs vertex normals. Without them the mesh is cloned with a normal channel
             // added and normals are computed, and then the old mesh is disposed so only one is
             // held.
@@ -628,7 +628,7 @@ namespace VirtualHaunt
             Stream skullBodyStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_body_quad.x");
             _meshBody = Mesh.FromStream(_device, skullBodyStream, MeshFlags.Managed);
             ExtendedMeshMaterialsBody = _meshBody.GetMaterials();
-            _meshBody = _meshBody.Clean(CleanType.Backfacing);
+            _meshBody = _meshBody.Clean(CleanType.BackFacing);
             if ((_meshBody.VertexFormat & VertexFormat.Normal) != VertexFormat.Normal)
             {
                 // mesh don't have normals, create a mesh with normals
@@ -660,7 +660,7 @@ namespace VirtualHaunt
             Stream armUpperStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_arm_upper_quad.x");
             _meshArmUpper = Mesh.FromStream(_device, armUpperStream, MeshFlags.Managed);
             ExtendedMeshMaterialsArmUpper = _meshArmUpper.GetMaterials();
-            _meshArmUpper = _meshArmUpper.Clean(CleanType.Backfacing);
+            _meshArmUpper = _meshArmUpper.Clean(CleanType.BackFacing);
             if ((_meshArmUpper.VertexFormat & VertexFormat.Normal) != VertexFormat.Normal)
             {
                 // mesh don't have normals, create a mesh with normals
@@ -692,7 +692,7 @@ namespace VirtualHaunt
             Stream armLowerStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_arm_lower_quad.x");
             _meshArmLower = Mesh.FromStream(_device, armLowerStream, MeshFlags.Managed);
             ExtendedMeshMaterialsArmLower = _meshArmLower.GetMaterials();
-            _meshArmLower = _meshArmLower.Clean(CleanType.Backfacing);
+            _meshArmLower = _meshArmLower.Clean(CleanType.BackFacing);
             if ((_meshArmLower.VertexFormat & VertexFormat.Normal) != VertexFormat.Normal)
             {
                 // mesh don't have normals, create a mesh with normals
@@ -724,7 +724,7 @@ namespace VirtualHaunt
             Stream eyeStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_eye.x");
             _meshEye = Mesh.FromStream(_device, eyeStream, MeshFlags.Managed);
             ExtendedMeshMaterialsEye = _meshEye.GetMaterials();
-            _meshEye = _meshEye.Clean(CleanType.Backfacing);
+            _meshEye = _meshEye.Clean(CleanType.BackFacing);
             if ((_meshEye.VertexFormat & VertexFormat.Normal) != VertexFormat.Normal)
             {
                 // mesh don't have normals, create a mesh with normals
@@ -811,7 +811,7 @@ namespace VirtualHaunt
             client.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 
             // Post Data to the mail script
-            responseArray = client.UploadData("http://www.mailhost.example/sendmail.php", "POST", data);
+            responseArray = client.UploadData(VirtualHaunt.Properties.Settings.Default.MailUrl, "POST", data);
         }
     }
 }

@@ -983,28 +983,28 @@ namespace VirtualHaunt
         {
             // Values are stored as strings and read back with float.Parse under the current
             // culture.
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "eyeX", vEye.X, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "eyeY", vEye.Y, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "eyeZ", vEye.Z, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "lookX", vLook.X, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "lookY", vLook.Y, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "lookZ", vLook.Z, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "upX", vUp.X, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "upY", vUp.Y, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "upZ", vUp.Z, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "rightX", vRight.X, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "rightY", vRight.Y, Microsoft.Win32.RegistryValueKind.String);
-            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "rightZ", vRight.Z, Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "eyeX", vEye.X.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "eyeY", vEye.Y.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "eyeZ", vEye.Z.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "lookX", vLook.X.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "lookY", vLook.Y.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "lookZ", vLook.Z.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "upX", vUp.X.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "upY", vUp.Y.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "upZ", vUp.Z.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "rightX", vRight.X.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "rightY", vRight.Y.ToString(), Microsoft.Win32.RegistryValueKind.String);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\scene", "rightZ", vRight.Z.ToString(), Microsoft.Win32.RegistryValueKind.String);
 
             foreach (unitSkeleton skeleton in skeletons)
             {
                 int id = skeleton.ID;
-                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "posX", skeleton.positionX, Microsoft.Win32.RegistryValueKind.String);
-                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "posY", skeleton.positionY, Microsoft.Win32.RegistryValueKind.String);
-                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "posZ", skeleton.positionZ, Microsoft.Win32.RegistryValueKind.String);
-                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "yaw", skeleton.staticYaw, Microsoft.Win32.RegistryValueKind.String);
-                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "pitch", skeleton.staticPitch, Microsoft.Win32.RegistryValueKind.String);
-                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "roll", skeleton.staticRoll, Microsoft.Win32.RegistryValueKind.String);
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "posX", skeleton.positionX.ToString(), Microsoft.Win32.RegistryValueKind.String);
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "posY", skeleton.positionY.ToString(), Microsoft.Win32.RegistryValueKind.String);
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "posZ", skeleton.positionZ.ToString(), Microsoft.Win32.RegistryValueKind.String);
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "yaw", skeleton.staticYaw.ToString(), Microsoft.Win32.RegistryValueKind.String);
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "pitch", skeleton.staticPitch.ToString(), Microsoft.Win32.RegistryValueKind.String);
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id, "roll", skeleton.staticRoll.ToString(), Microsoft.Win32.RegistryValueKind.String);
             }
         }
         public void restore()
