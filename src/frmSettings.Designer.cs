@@ -70,6 +70,7 @@ namespace VirtualHaunt
             this.dgViewCom.RowHeadersVisible = false;
             this.dgViewCom.Size = new System.Drawing.Size(600, 95);
             this.dgViewCom.TabIndex = 0;
+            this.dgViewCom.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgView_CellPainting);
             this.dgViewCom.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgView_DataError);
             this.dgViewCom.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgViewCom_CellEndEdit);
             // 
@@ -118,6 +119,7 @@ namespace VirtualHaunt
             this.dgViewVSA.RowHeadersVisible = false;
             this.dgViewVSA.Size = new System.Drawing.Size(600, 190);
             this.dgViewVSA.TabIndex = 1;
+            this.dgViewVSA.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgView_CellPainting);
             this.dgViewVSA.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgView_DataError);
             // 
             // cSelect
@@ -222,6 +224,7 @@ namespace VirtualHaunt
             this.dgViewSkulls.RowHeadersVisible = false;
             this.dgViewSkulls.Size = new System.Drawing.Size(270, 170);
             this.dgViewSkulls.TabIndex = 2;
+            this.dgViewSkulls.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgView_CellPainting);
             this.dgViewSkulls.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgView_DataError);
             // 
             // cShow
@@ -299,27 +302,27 @@ namespace VirtualHaunt
             // 
             // rbSkybox
             // 
-            this.rbSkybox.AutoSize = true;
             this.rbSkybox.Location = new System.Drawing.Point(10, 20);
             this.rbSkybox.Name = "rbSkybox";
+            this.rbSkybox.Size = new System.Drawing.Size(85, 20);
             this.rbSkybox.TabIndex = 0;
             this.rbSkybox.Text = "Sky box";
             this.rbSkybox.UseVisualStyleBackColor = true;
             // 
             // rbBlack
             // 
-            this.rbBlack.AutoSize = true;
             this.rbBlack.Location = new System.Drawing.Point(105, 20);
             this.rbBlack.Name = "rbBlack";
+            this.rbBlack.Size = new System.Drawing.Size(85, 20);
             this.rbBlack.TabIndex = 1;
             this.rbBlack.Text = "Black";
             this.rbBlack.UseVisualStyleBackColor = true;
             // 
             // rbBlue
             // 
-            this.rbBlue.AutoSize = true;
             this.rbBlue.Location = new System.Drawing.Point(200, 20);
             this.rbBlue.Name = "rbBlue";
+            this.rbBlue.Size = new System.Drawing.Size(85, 20);
             this.rbBlue.TabIndex = 2;
             this.rbBlue.Text = "Blue";
             this.rbBlue.UseVisualStyleBackColor = true;

@@ -120,6 +120,18 @@ namespace VirtualHaunt
             refreshPorts();
         }
 
+        private void dgView_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            // The check boxes hold int 1/0, which Mono's grid paints as unchecked, so they are
+            // drawn here.
+            if (e.RowIndex >= 0 && e.Value is int && ((DataGridView)sender).Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
+            {
+                e.PaintBackground(e.ClipBounds, true);
+                ControlPaint.DrawCheckBox(e.Graphics, e.CellBounds.X + e.CellBounds.Width / 2 - 6, e.CellBounds.Y + e.CellBounds.Height / 2 - 6, 13, 13, (int)e.Value == 1 ? ButtonState.Checked : ButtonState.Normal);
+                e.Handled = true;
+            }
+        }
+
         private void dgView_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
             // A port name that no com row has any more stays in its cell until it is chosen again.
