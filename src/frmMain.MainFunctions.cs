@@ -1171,6 +1171,10 @@ namespace VirtualHaunt
         private void fullScreenToggleToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Console.WriteLine("FullScreen Start");
+            // Rendering pauses while the window changes, as for the dialogs, because the layout
+            // change repaints the form and the paint loop would otherwise keep this handler from
+            // returning.
+            stopRender = true;
 
             if (FormBorderStyle != FormBorderStyle.None)
             {
@@ -1190,6 +1194,8 @@ namespace VirtualHaunt
                 Size = savedSize;
                 Location = saveLoc;
             }
+            stopRender = false;
+            this.Invalidate();
             Console.WriteLine("FullScreen Done");
         }
 
