@@ -71,8 +71,16 @@ namespace VirtualHaunt.Tests
                     }
                 }
                 catch (Exception ex) { error = ex; }
+                // Rendering stops a tick before the form closes: a close that comes in through
+                // the render loop's DoEvents does not end the message loop under Mono.
+                if (form is frmMain && !Get<bool>(form, "stopRender"))
+                {
+                    next = steps.Length;
+                    form.GetType().GetField("stopRender", All).SetValue(form, true);
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(o => o.Modal).ToList()) open.Close();
+                    return;
+                }
                 timer.Stop();
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(o => o.Modal).ToList()) open.Close();
                 form.Close();
             };
             timer.Start();

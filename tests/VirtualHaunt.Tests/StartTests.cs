@@ -21,7 +21,7 @@ namespace VirtualHaunt.Tests
                 Assert.Equal(3, skull.Length);
                 Assert.Equal(System.Drawing.Color.Bisque.G / 255f, skull[1].Diffuse.Green, 3);
                 Assert.Equal(3, App.Get<Material[]>(f.skeletons[0], "_meshEyeMaterials").Length);
-                Assert.False(Application.OpenForms.OfType<dlgLoading>().Any(d => d.Visible));
+                Assert.DoesNotContain(Application.OpenForms.OfType<dlgLoading>(), d => d.Visible);
 
                 int frameRate = 0;
                 App.Run(f, 2200, (Action)(() => frameRate = int.Parse(f.Text.Split(':')[1])));
@@ -30,19 +30,28 @@ namespace VirtualHaunt.Tests
         }
 
         [Fact]
-        public void AboutOpensAndExitKeepsTheWindowSize()
+        public void AboutOpensAndCloses()
+        {
+            App.OnUiThread(() =>
+            {
+                frmMain f = App.Start();
+                bool aboutShown = false;
+                App.Run(f,
+                    App.Modal(f, () => App.Call(f, "aboutToolStripMenuItem_Click", null, null)),
+                    (Action)(() => { aboutShown = Application.OpenForms.OfType<dlgAbout>().Single().Visible; App.Answer("OK"); }),
+                    (Action)(() => Assert.DoesNotContain(Application.OpenForms.OfType<dlgAbout>(), d => d.Visible)));
+                Assert.True(aboutShown);
+            });
+        }
+
+        [Fact]
+        public void ExitClosesAndKeepsTheWindowSize()
         {
             App.OnUiThread(() =>
             {
                 frmMain f = App.Start();
                 f.Size = new System.Drawing.Size(810, 620);
-                bool aboutShown = false;
-                App.Run(f,
-                    App.Modal(f, () => App.Call(f, "aboutToolStripMenuItem_Click", null, null)),
-                    (Action)(() => { aboutShown = Application.OpenForms.OfType<dlgAbout>().Single().Visible; App.Answer("OK"); }),
-                    (Action)(() => { Console.WriteLine("STEP exit"); App.Call(f, "exitToolStripMenuItem_Click", null, null); Console.WriteLine("STEP exited"); }));
-                Console.WriteLine("STEP after run");
-                Assert.True(aboutShown);
+                App.Run(f, (Action)(() => App.Call(f, "exitToolStripMenuItem_Click", null, null)));
                 Assert.True(f.IsDisposed);
                 Properties.Settings.Default.Reload();
                 Assert.Equal(new System.Drawing.Size(810, 620), Properties.Settings.Default.MySize);
