@@ -76,7 +76,7 @@ namespace VirtualHaunt.Tests
                 if (form is frmMain && !Get<bool>(form, "stopRender"))
                 {
                     next = steps.Length;
-                    form.GetType().GetField("stopRender", All).SetValue(form, true);
+                    Set(form, "stopRender", true);
                     foreach (Form open in Application.OpenForms.Cast<Form>().Where(o => o.Modal).ToList()) open.Close();
                     return;
                 }
@@ -111,6 +111,16 @@ namespace VirtualHaunt.Tests
         }
 
         public static T Get<T>(object o, string name) { return (T)Get(o, name); }
+
+        public static void Set(object o, string name, object value)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(name, All);
+                if (fi != null) { fi.SetValue(o, value); return; }
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
 
         public static object Call(object o, string name, params object[] args)
         {
