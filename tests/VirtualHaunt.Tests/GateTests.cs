@@ -10,22 +10,24 @@ namespace VirtualHaunt.Tests
 {
     public class GateTests
     {
-        static int FreePort()
+        /// <summary>A web host of the test's own on a free loopback port.</summary>
+        static HttpListener Listen(out string url)
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            url = "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
             l.Stop();
-            return port;
+            var host = new HttpListener();
+            host.Prefixes.Add(url);
+            host.Start();
+            return host;
         }
 
         [Fact]
         public void RegistrationRefusedOrUnreachableDoesNotAnswerYesAndExitAnswersNo()
         {
-            int port = FreePort();
-            var host = new HttpListener();
-            host.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            host.Start();
+            string url;
+            HttpListener host = Listen(out url);
             string posted = null;
             Task.Run(() =>
             {
@@ -37,7 +39,7 @@ namespace VirtualHaunt.Tests
             });
             App.OnUiThread(() =>
             {
-                Properties.Settings.Default["RegistrationUrl"] = "http://127.0.0.1:" + port + "/register.php";
+                Properties.Settings.Default["RegistrationUrl"] = url + "register.php";
                 var reg = new frmReg();
                 DialogResult afterRefusal = DialogResult.None, afterUnreachable = DialogResult.None;
                 bool open = false;
@@ -66,10 +68,8 @@ namespace VirtualHaunt.Tests
         [Fact]
         public void SendEmailPostsTheReportToTheMailScript()
         {
-            int port = FreePort();
-            var host = new HttpListener();
-            host.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            host.Start();
+            string url;
+            HttpListener host = Listen(out url);
             Task<string> posted = Task.Run(() =>
             {
                 HttpListenerContext c = host.GetContext();
@@ -78,7 +78,7 @@ namespace VirtualHaunt.Tests
                 c.Response.Close();
                 return c.Request.HttpMethod + " " + path + " " + type + " " + body;
             });
-            Properties.Settings.Default["MailUrl"] = "http://127.0.0.1:" + port + "/sendmail.php";
+            Properties.Settings.Default["MailUrl"] = url + "sendmail.php";
             new clsFunctions().SendEmail("support@vendor.example", "Error Report", "Message: boom");
             Assert.Equal("POST /sendmail.php application/x-www-form-urlencoded MailEmail=support@vendor.example&MailSubject=Error Report&MailMessage=Message: boom", posted.Result);
             host.Stop();
