@@ -76,9 +76,11 @@ namespace VirtualHaunt
         {
             Directory.CreateDirectory(Path.GetDirectoryName(settingsPath));
             exportSettings(settingsPath);
-            foreach (DataRow row in dsSettings.Tables["Skulls"].Rows)
+            DataRowCollection skulls = dsSettings.Tables["Skulls"].Rows;
+            for (int id = 0; id < skulls.Count; id++)
             {
-                string key = @"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + dsSettings.Tables["Skulls"].Rows.IndexOf(row);
+                DataRow row = skulls[id];
+                string key = @"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + id;
                 Microsoft.Win32.Registry.SetValue(key, "color", (string)row["Color"], Microsoft.Win32.RegistryValueKind.String);
                 Microsoft.Win32.Registry.SetValue(key, "body", (int)row["Body"], Microsoft.Win32.RegistryValueKind.DWord);
             }
@@ -153,12 +155,11 @@ namespace VirtualHaunt
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            dgViewCom.EndEdit();
-            dgViewVSA.EndEdit();
-            dgViewSkulls.EndEdit();
-            BindingContext[dsSettings.Tables["Com"]].EndCurrentEdit();
-            BindingContext[dsSettings.Tables["VSA"]].EndCurrentEdit();
-            BindingContext[dsSettings.Tables["Skulls"]].EndCurrentEdit();
+            foreach (DataGridView grid in new[] { dgViewCom, dgViewVSA, dgViewSkulls })
+            {
+                grid.EndEdit();
+                BindingContext[grid.DataSource].EndCurrentEdit();
+            }
 
             DataRow options = dsSettings.Tables["Options"].Rows[0];
             options["Background"] = rbBlack.Checked ? 1 : rbBlue.Checked ? 2 : 0;
@@ -172,9 +173,7 @@ namespace VirtualHaunt
             // Anything but OK drops the changes, so the kept settings show again next time.
             if (DialogResult != DialogResult.OK)
             {
-                dgViewCom.CancelEdit();
-                dgViewVSA.CancelEdit();
-                dgViewSkulls.CancelEdit();
+                foreach (DataGridView grid in new[] { dgViewCom, dgViewVSA, dgViewSkulls }) grid.CancelEdit();
                 dsSettings.RejectChanges();
                 completeSettings();
             }
