@@ -309,6 +309,14 @@ namespace VirtualHaunt
             VirtualHaunt.Properties.Settings.Default.Save();
         }
 
+        // Under Mono nearly every key arrives through the render loop's DoEvents, which never
+        // offers it to the menu, so a key down is handed to the menu shortcuts from here.
+        protected override bool ProcessKeyPreview(ref Message m)
+        {
+            if (m.Msg == 0x100 && ProcessCmdKey(ref m, (Keys)m.WParam.ToInt32() | ModifierKeys)) return true;
+            return base.ProcessKeyPreview(ref m);
+        }
+
         //patch for some computers that stop rendering when mouse passes over
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -441,6 +449,20 @@ namespace VirtualHaunt
         //properly close communications, key events
         private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Under Mono a close that arrives through the render loop's DoEvents leaves the message
+            // loop running after the form is gone. Rendering stops first, and a timer tick closes
+            // the form again from the message loop itself.
+            if (!stopRender)
+            {
+                e.Cancel = true;
+                stopRender = true;
+                Timer closeTimer = new Timer();
+                closeTimer.Interval = 1;
+                closeTimer.Tick += delegate { closeTimer.Dispose(); Close(); };
+                closeTimer.Start();
+                return;
+            }
+
             //save form size and state
             SaveFormSize();
 

@@ -21,7 +21,9 @@ namespace VirtualHaunt.Tests
 
         static App()
         {
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "registry"));
+            // Mono keeps the current user's registry under the HOME it started with; it moves here.
+            typeof(Microsoft.Win32.Registry).Assembly.GetType("Microsoft.Win32.KeyHandler")
+                .GetField("user_store", All).SetValue(null, Path.Combine(Home, "registry"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, "config"));
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
         }
@@ -42,8 +44,9 @@ namespace VirtualHaunt.Tests
             Exception error = null;
             var thread = new Thread(() => { try { body(); } catch (Exception ex) { error = ex; } });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
-            thread.Join();
+            if (!thread.Join(60000)) throw new TimeoutException("the program's message loop did not end");
             if (error != null) throw new Exception(error.Message, error);
         }
 
@@ -71,15 +74,6 @@ namespace VirtualHaunt.Tests
                     }
                 }
                 catch (Exception ex) { error = ex; }
-                // Rendering stops a tick before the form closes: a close that comes in through
-                // the render loop's DoEvents does not end the message loop under Mono.
-                if (form is frmMain && !Get<bool>(form, "stopRender"))
-                {
-                    next = steps.Length;
-                    Set(form, "stopRender", true);
-                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(o => o.Modal).ToList()) open.Close();
-                    return;
-                }
                 timer.Stop();
                 form.Close();
             };
@@ -96,6 +90,13 @@ namespace VirtualHaunt.Tests
         {
             Form dialog = Application.OpenForms.Cast<Form>().Last(o => o.Modal);
             dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == buttonText).PerformClick();
+        }
+
+        /// <summary>Clicks the middle of a menu item with the pointer, as a user does.</summary>
+        public static void Click(ToolStripItem item)
+        {
+            var p = item.Owner.PointToScreen(new System.Drawing.Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2));
+            System.Diagnostics.Process.Start("xdotool", "mousemove " + p.X + " " + p.Y + " click 1").WaitForExit();
         }
 
         public static object Get(object o, string name)

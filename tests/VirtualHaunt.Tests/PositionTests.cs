@@ -85,7 +85,9 @@ namespace VirtualHaunt.Tests
                 FormBorderStyle style = FormBorderStyle.Sizable;
                 bool menu = true;
                 App.Run(f,
-                    (Action)(() => App.Call(f, "fullScreenToggleToolStripMenuItem_Click", null, null)),
+                    // F5 to the focused control while the scene renders (no window manager focuses it here).
+                    (Action)(() => { f.ActiveControl.Focus(); System.Diagnostics.Process.Start("xdotool", "key F5").WaitForExit(); }),
+                    600,
                     (Action)(() => { full = f.Bounds; style = f.FormBorderStyle; menu = ((Control)App.Get(f, "menuStrip1")).Visible; }),
                     (Action)(() => System.Diagnostics.Process.Start("xdotool", "key Escape").WaitForExit()),
                     600);

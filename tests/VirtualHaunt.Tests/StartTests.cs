@@ -51,7 +51,11 @@ namespace VirtualHaunt.Tests
             {
                 frmMain f = App.Start();
                 f.Size = new System.Drawing.Size(810, 620);
-                App.Run(f, (Action)(() => App.Call(f, "exitToolStripMenuItem_Click", null, null)));
+                // File > Exit clicked in the menu while the scene renders.
+                App.Run(f,
+                    (Action)(() => App.Click(((MenuStrip)App.Get(f, "menuStrip1")).Items[0])),
+                    (Action)(() => App.Click(App.Get<ToolStripItem>(f, "exitToolStripMenuItem"))),
+                    2000, (Action)(() => Assert.Fail("File > Exit left the window open")));
                 Assert.True(f.IsDisposed);
                 Properties.Settings.Default.Reload();
                 Assert.Equal(new System.Drawing.Size(810, 620), Properties.Settings.Default.MySize);
