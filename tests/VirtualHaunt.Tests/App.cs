@@ -96,8 +96,11 @@ namespace VirtualHaunt.Tests
         public static void Click(ToolStripItem item)
         {
             var p = item.Owner.PointToScreen(new System.Drawing.Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2));
-            System.Diagnostics.Process.Start("xdotool", "mousemove " + p.X + " " + p.Y + " click 1").WaitForExit();
+            Xdotool("mousemove " + p.X + " " + p.Y + " click 1");
         }
+
+        /// <summary>Sends real pointer and key events through xdotool and waits for it.</summary>
+        public static void Xdotool(string args) { System.Diagnostics.Process.Start("xdotool", args).WaitForExit(); }
 
         public static object Get(object o, string name)
         {

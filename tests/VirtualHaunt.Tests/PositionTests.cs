@@ -86,10 +86,10 @@ namespace VirtualHaunt.Tests
                 bool menu = true;
                 App.Run(f,
                     // F5 to the focused control while the scene renders (no window manager focuses it here).
-                    (Action)(() => { f.ActiveControl.Focus(); System.Diagnostics.Process.Start("xdotool", "key F5").WaitForExit(); }),
+                    (Action)(() => { f.ActiveControl.Focus(); App.Xdotool("key F5"); }),
                     600,
                     (Action)(() => { full = f.Bounds; style = f.FormBorderStyle; menu = ((Control)App.Get(f, "menuStrip1")).Visible; }),
-                    (Action)(() => System.Diagnostics.Process.Start("xdotool", "key Escape").WaitForExit()),
+                    (Action)(() => App.Xdotool("key Escape")),
                     600);
                 Assert.Equal(FormBorderStyle.None, style);
                 Assert.False(menu);
