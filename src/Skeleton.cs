@@ -130,7 +130,8 @@ namespace VirtualHaunt
             {
                 _eyeColor = value;
                 // Eye colour is baked into the eye material at load time, so the eye mesh is
-                // reloaded from the resource for the new colour to show.
+                // reloaded from the resource for the new colour to show, and the old one disposed.
+                _meshEye.Dispose();
                 LoadEyeMesh();
             }
         }
@@ -453,6 +454,9 @@ namespace VirtualHaunt
 
             _meshBody.Dispose();
             _meshSkull.Dispose();
+            _meshArmUpper.Dispose();
+            _meshArmLower.Dispose();
+            _meshEye.Dispose();
         }
         #endregion
 
@@ -497,10 +501,10 @@ namespace VirtualHaunt
             }
 
             //draw left eye
-            Matrix worldLeftEye = Matrix.Scaling(_scale, _scale, _scale) * Matrix.RotationYawPitchRoll(_eyesYPR.X, _eyesYPR.Y, _eyesYPR.Z) * Matrix.Translation(-0.25f, 0.34f, -0.54f);
-            // The eye is built in its own frame first (scale, eye turn, offset from the skull
-            // origin) and then carried by the skull's scale, turn and position, so the eyes follow
-            // every head movement and add their own look on top.
+            Matrix worldLeftEye = Matrix.RotationYawPitchRoll(_eyesYPR.X, _eyesYPR.Y, _eyesYPR.Z) * Matrix.Translation(-0.25f, 0.34f, -0.54f);
+            // The eye is built in its own frame first (eye turn, offset from the skull origin) and
+            // then carried by the skull's scale, turn and position, so the eyes follow every head
+            // movement and add their own look on top.
             _device.SetTransform(TransformState.World, worldLeftEye * Matrix.Scaling(_scale, _scale, _scale) * Matrix.RotationYawPitchRoll(_skullYPR.X, _skullYPR.Y, _skullYPR.Z) * Matrix.Translation(_position));
             for (int i = 0; i < _meshEyeMaterials.Length; i++)
             {
@@ -510,8 +514,8 @@ namespace VirtualHaunt
             }
 
             //draw right eye
-            Matrix worldRightEye = Matrix.Scaling(_scale, _scale, _scale) * Matrix.RotationYawPitchRoll(_eyesYPR.X, _eyesYPR.Y, _eyesYPR.Z) * Matrix.Translation(0.25f, 0.34f, -0.54f);
-            _device.SetTransform(TransformState.World, worldRightEye * Matrix.RotationYawPitchRoll(_skullYPR.X, _skullYPR.Y, _skullYPR.Z) * Matrix.Translation(_position));
+            Matrix worldRightEye = Matrix.RotationYawPitchRoll(_eyesYPR.X, _eyesYPR.Y, _eyesYPR.Z) * Matrix.Translation(0.25f, 0.34f, -0.54f);
+            _device.SetTransform(TransformState.World, worldRightEye * Matrix.Scaling(_scale, _scale, _scale) * Matrix.RotationYawPitchRoll(_skullYPR.X, _skullYPR.Y, _skullYPR.Z) * Matrix.Translation(_position));
             for (int i = 0; i < _meshEyeMaterials.Length; i++)
             {
                 _device.Material = _meshEyeMaterials[i];
@@ -574,12 +578,12 @@ namespace VirtualHaunt
         {
             //get individual texture materials
             ExtendedMaterial[] ExtendedMeshMaterialsSkull = null;
-            Stream skullStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_skull_quad.x");
-            _meshSkull = Mesh.FromStream(_device, skullStream, MeshFlags.Managed);
+            using (Stream skullStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_skull_quad.x"))
+                _meshSkull = Mesh.FromStream(_device, skullStream, MeshFlags.Managed);
             // Materials are read from the mesh as loaded, before Clean replaces it with a new
-            // mesh.
+            // mesh and the loaded one is disposed.
             ExtendedMeshMaterialsSkull = _meshSkull.GetMaterials();
-            _meshSkull = _meshSkull.Clean(CleanType.BackFacing);
+            using (Mesh loaded = _meshSkull) _meshSkull = loaded.Clean(CleanType.BackFacing);
             // Lighting needs vertex normals. Without them the mesh is cloned with a normal channel
             // added and normals are computed, and then the old mesh is disposed so only one is
             // held.
@@ -625,10 +629,10 @@ namespace VirtualHaunt
         {
             //get individual texture materials
             ExtendedMaterial[] ExtendedMeshMaterialsBody = null;
-            Stream skullBodyStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_body_quad.x");
-            _meshBody = Mesh.FromStream(_device, skullBodyStream, MeshFlags.Managed);
+            using (Stream skullBodyStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_body_quad.x"))
+                _meshBody = Mesh.FromStream(_device, skullBodyStream, MeshFlags.Managed);
             ExtendedMeshMaterialsBody = _meshBody.GetMaterials();
-            _meshBody = _meshBody.Clean(CleanType.BackFacing);
+            using (Mesh loaded = _meshBody) _meshBody = loaded.Clean(CleanType.BackFacing);
             if ((_meshBody.VertexFormat & VertexFormat.Normal) != VertexFormat.Normal)
             {
                 // mesh don't have normals, create a mesh with normals
@@ -657,10 +661,10 @@ namespace VirtualHaunt
         {
             //get individual texture materials
             ExtendedMaterial[] ExtendedMeshMaterialsArmUpper = null;
-            Stream armUpperStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_arm_upper_quad.x");
-            _meshArmUpper = Mesh.FromStream(_device, armUpperStream, MeshFlags.Managed);
+            using (Stream armUpperStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_arm_upper_quad.x"))
+                _meshArmUpper = Mesh.FromStream(_device, armUpperStream, MeshFlags.Managed);
             ExtendedMeshMaterialsArmUpper = _meshArmUpper.GetMaterials();
-            _meshArmUpper = _meshArmUpper.Clean(CleanType.BackFacing);
+            using (Mesh loaded = _meshArmUpper) _meshArmUpper = loaded.Clean(CleanType.BackFacing);
             if ((_meshArmUpper.VertexFormat & VertexFormat.Normal) != VertexFormat.Normal)
             {
                 // mesh don't have normals, create a mesh with normals
@@ -689,10 +693,10 @@ namespace VirtualHaunt
         {
             //get individual texture materials
             ExtendedMaterial[] ExtendedMeshMaterialsArmLower = null;
-            Stream armLowerStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_arm_lower_quad.x");
-            _meshArmLower = Mesh.FromStream(_device, armLowerStream, MeshFlags.Managed);
+            using (Stream armLowerStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_arm_lower_quad.x"))
+                _meshArmLower = Mesh.FromStream(_device, armLowerStream, MeshFlags.Managed);
             ExtendedMeshMaterialsArmLower = _meshArmLower.GetMaterials();
-            _meshArmLower = _meshArmLower.Clean(CleanType.BackFacing);
+            using (Mesh loaded = _meshArmLower) _meshArmLower = loaded.Clean(CleanType.BackFacing);
             if ((_meshArmLower.VertexFormat & VertexFormat.Normal) != VertexFormat.Normal)
             {
                 // mesh don't have normals, create a mesh with normals
@@ -721,10 +725,10 @@ namespace VirtualHaunt
         {
             //get individual texture materials
             ExtendedMaterial[] ExtendedMeshMaterialsEye = null;
-            Stream eyeStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_eye.x");
-            _meshEye = Mesh.FromStream(_device, eyeStream, MeshFlags.Managed);
+            using (Stream eyeStream = _functions.GetEmbeddedFile("VirtualHaunt", "resource.skeleton_eye.x"))
+                _meshEye = Mesh.FromStream(_device, eyeStream, MeshFlags.Managed);
             ExtendedMeshMaterialsEye = _meshEye.GetMaterials();
-            _meshEye = _meshEye.Clean(CleanType.BackFacing);
+            using (Mesh loaded = _meshEye) _meshEye = loaded.Clean(CleanType.BackFacing);
             if ((_meshEye.VertexFormat & VertexFormat.Normal) != VertexFormat.Normal)
             {
                 // mesh don't have normals, create a mesh with normals
@@ -811,7 +815,7 @@ namespace VirtualHaunt
             client.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 
             // Post Data to the mail script
-            responseArray = client.UploadData(VirtualHaunt.Properties.Settings.Default.MailUrl, "POST", data);
+            using (client) responseArray = client.UploadData(VirtualHaunt.Properties.Settings.Default.MailUrl, "POST", data);
         }
     }
 }

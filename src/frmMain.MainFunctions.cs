@@ -978,6 +978,8 @@ namespace VirtualHaunt
             {
                 // Any failure reading the colour falls back to green.
                 color = Color.FromName((string)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\RennoRen\VirtualHaunt\Settings\skull" + ID, "color", ""));
+                // A missing or empty name gives an empty, transparent colour rather than an error.
+                if (!color.IsKnownColor) color = Color.Green;
             }
             catch (Exception)
             {
@@ -1167,8 +1169,8 @@ namespace VirtualHaunt
         private void settingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Monitors are closed before the dialog so its port settings can change freely. They
-            // are recreated only when the dialog returns OK; after a cancel they stay closed until
-            // settings are applied again.
+            // are recreated from the new settings when the dialog returns OK, and from the kept
+            // ones after a cancel.
             stopRender = true;
             foreach (clsListener _listener in Listeners) _listener.Close();
             Listeners.Clear();
@@ -1178,6 +1180,7 @@ namespace VirtualHaunt
             {
                 applySettings();
             }
+            else resetListeners();
 
             stopRender = false;
             this.Invalidate();

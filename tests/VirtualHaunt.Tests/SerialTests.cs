@@ -20,6 +20,7 @@ namespace VirtualHaunt.Tests
             vsa.Clear();
             vsa.Rows.Add(1, "1", feature, 200, 50, 128, reverse, "5", port);
             ((DataTable)settings.dgViewSkulls.DataSource).Rows[0]["Enable"] = 1;
+            com.DataSet.AcceptChanges();
         }
 
         static void Append(string path, params byte[] data)
@@ -40,6 +41,9 @@ namespace VirtualHaunt.Tests
                     (Action)(() => App.Call(f, "applySettings")),
                     (Action)(() => Append(port, 255, 5, 200)), 300,
                     (Action)(() => high = f.skeletons[0].Yaw),
+                    // The settings dialog cancelled: the monitor listens again.
+                    App.Modal(f, () => App.Call(f, "settingsToolStripMenuItem_Click", null, null)),
+                    (Action)(() => App.Answer("Cancel")),
                     (Action)(() => Append(port, 255, 5, 50)), 300,
                     (Action)(() => low = f.skeletons[0].Yaw));
                 Assert.Equal(1f, high, 2);

@@ -23,6 +23,15 @@ namespace VirtualHaunt.Tests
                 Assert.Equal(3, App.Get<Material[]>(f.skeletons[0], "_meshEyeMaterials").Length);
                 Assert.DoesNotContain(Application.OpenForms.OfType<dlgLoading>(), d => d.Visible);
 
+                // At scale 2 the eye (drawn last without a body) is sized and placed with the skull.
+                var device = App.Get<Device>(f, "d3dDevice");
+                var big = new unitSkeleton(device, 0, new SlimDX.Vector3(1f, 0f, 2f), new SlimDX.Vector3(), 2f, System.Drawing.Color.Red, false, true);
+                big.Render();
+                SlimDX.Matrix eye = App.Get<System.Collections.Generic.Dictionary<TransformState, SlimDX.Matrix>>(device, "_transforms")[TransformState.World];
+                Assert.Equal(2f, eye.M11, 3);
+                Assert.Equal(new[] { 1.5f, 0.68f, 0.92f }, new[] { eye.M41, eye.M42, eye.M43 }.Select(v => (float)Math.Round(v, 3)));
+                big.Dispose();
+
                 int frameRate = 0;
                 App.Run(f, 2200, (Action)(() => frameRate = int.Parse(f.Text.Split(':')[1])));
                 Assert.True(frameRate > 0, f.Text);
