@@ -536,7 +536,9 @@ namespace VirtualHaunt
                 }
 
                 // Right arm - animated
-                Matrix wAU = Matrix.Scaling(_scale, _scale, _scale) * Matrix.RotationYawPitchRoll(_rightArmYPR.Y, _rightArmYPR.X, 1.4f) * Matrix.Translation(-1.14f, -1.30f, -0.1f);
+                // The arms are carried by worldBody, which holds the scale, so they are not scaled
+                // again; the left arm only mirrors the right one.
+                Matrix wAU = Matrix.RotationYawPitchRoll(_rightArmYPR.Y, _rightArmYPR.X, 1.4f) * Matrix.Translation(-1.14f, -1.30f, -0.1f);
                 _device.SetTransform(TransformState.World, wAU * worldBody);
                 // Only subset 0 of each arm mesh is drawn, so any further subsets in the arm files
                 // stay hidden.
@@ -546,20 +548,20 @@ namespace VirtualHaunt
 
                 // right arm lower
                 // animate the arm as it bends
-                Matrix wAL = Matrix.Scaling(_scale, _scale, _scale) * Matrix.RotationYawPitchRoll(_rightArmYPR.Z * -1f, 0, 0) * Matrix.Translation(-1.96f, -0.1f, 0);
+                Matrix wAL = Matrix.RotationYawPitchRoll(_rightArmYPR.Z * -1f, 0, 0) * Matrix.Translation(-1.96f, -0.1f, 0);
                 _device.SetTransform(TransformState.World, wAL * wAU * worldBody);
                 _device.Material = _meshArmLowerMaterials[0];
                 _device.SetTexture(0, _meshArmLowerTextures[0]);
                 _meshArmLower.DrawSubset(0);
 
                 // LEFT arm
-                wAU = Matrix.Scaling(_scale * -1, _scale, _scale) * Matrix.RotationYawPitchRoll(_leftArmYPR.Y * -1f, _leftArmYPR.X, -1.4f) * Matrix.Translation(1.14f, -1.30f, -0.1f);
+                wAU = Matrix.Scaling(-1f, 1f, 1f) * Matrix.RotationYawPitchRoll(_leftArmYPR.Y * -1f, _leftArmYPR.X, -1.4f) * Matrix.Translation(1.14f, -1.30f, -0.1f);
                 _device.SetTransform(TransformState.World, wAU * worldBody);
                 _device.Material = _meshArmUpperMaterials[0];
                 _device.SetTexture(0, _meshArmUpperTextures[0]);
                 _meshArmUpper.DrawSubset(0);
 
-                wAL = Matrix.Scaling(_scale, _scale, _scale) * Matrix.RotationYawPitchRoll(_leftArmYPR.Z * -1f, 0, 0) * Matrix.Translation(-1.96f, -0.1f, 0);
+                wAL = Matrix.RotationYawPitchRoll(_leftArmYPR.Z * -1f, 0, 0) * Matrix.Translation(-1.96f, -0.1f, 0);
                 _device.SetTransform(TransformState.World, wAL * wAU * worldBody);
                 _device.Material = _meshArmLowerMaterials[0];
                 _device.SetTexture(0, _meshArmLowerTextures[0]);

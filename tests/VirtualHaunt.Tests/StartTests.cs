@@ -30,6 +30,11 @@ namespace VirtualHaunt.Tests
                 SlimDX.Matrix eye = App.Get<System.Collections.Generic.Dictionary<TransformState, SlimDX.Matrix>>(device, "_transforms")[TransformState.World];
                 Assert.Equal(2f, eye.M11, 3);
                 Assert.Equal(new[] { 1.5f, 0.68f, 0.92f }, new[] { eye.M41, eye.M42, eye.M43 }.Select(v => (float)Math.Round(v, 3)));
+                // With a body the left lower arm is drawn last, carried by the arm and the body.
+                big.hasBody = true;
+                big.Render();
+                SlimDX.Matrix arm = App.Get<System.Collections.Generic.Dictionary<TransformState, SlimDX.Matrix>>(device, "_transforms")[TransformState.World];
+                Assert.Equal(2, Math.Sqrt(arm.M11 * arm.M11 + arm.M12 * arm.M12 + arm.M13 * arm.M13), 3);
                 big.Dispose();
 
                 int frameRate = 0;
