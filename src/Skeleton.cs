@@ -617,11 +617,11 @@ namespace VirtualHaunt
                     _meshSkullMaterials[i] = ExtendedMeshMaterialsSkull[i].MaterialD3D; // have to do this because material is a struct, and we need to modify it's properties
                     if (i == 1 | i == 2) //lower row of teeth
                     {
-                        _meshSkullMaterials[i].Diffuse = (Color4)System.Drawing.Color.Bisque;
+                        _meshSkullMaterials[i].Diffuse = System.Drawing.Color.Bisque;
                     }
                     else
                     {
-                        _meshSkullMaterials[i].Diffuse = (Color4)System.Drawing.Color.AntiqueWhite;
+                        _meshSkullMaterials[i].Diffuse = System.Drawing.Color.AntiqueWhite;
                     }
                 }
             }
@@ -654,7 +654,7 @@ namespace VirtualHaunt
                 for (int i = 0; i < ExtendedMeshMaterialsBody.Length; i++)
                 {
                     _meshBodyMaterials[i] = ExtendedMeshMaterialsBody[i].MaterialD3D; // have to do this because material is a struct, and we need to modify it's properties
-                    _meshBodyMaterials[i].Diffuse = (Color4)System.Drawing.Color.Bisque;
+                    _meshBodyMaterials[i].Diffuse = System.Drawing.Color.Bisque;
                 }
             }
         }
@@ -686,7 +686,7 @@ namespace VirtualHaunt
                 for (int i = 0; i < ExtendedMeshMaterialsArmUpper.Length; i++)
                 {
                     _meshArmUpperMaterials[i] = ExtendedMeshMaterialsArmUpper[i].MaterialD3D;
-                    _meshArmUpperMaterials[i].Diffuse = (Color4)System.Drawing.Color.Bisque;
+                    _meshArmUpperMaterials[i].Diffuse = System.Drawing.Color.Bisque;
                 }
             }
         }
@@ -718,7 +718,7 @@ namespace VirtualHaunt
                 for (int i = 0; i < ExtendedMeshMaterialsArmLower.Length; i++)
                 {
                     _meshArmLowerMaterials[i] = ExtendedMeshMaterialsArmLower[i].MaterialD3D;
-                    _meshArmLowerMaterials[i].Diffuse = (Color4)System.Drawing.Color.Bisque;
+                    _meshArmLowerMaterials[i].Diffuse = System.Drawing.Color.Bisque;
                 }
             }
         }
@@ -753,7 +753,7 @@ namespace VirtualHaunt
                     // Only eye subset 2 takes the chosen colour, and the other subsets keep the
                     // file's materials. An eye file with fewer than three materials shows no
                     // colour change.
-                    if (i == 2) _meshEyeMaterials[i].Diffuse = (Color4)_eyeColor;
+                    if (i == 2) _meshEyeMaterials[i].Diffuse = _eyeColor;
                 }
             }
         }
@@ -795,7 +795,6 @@ namespace VirtualHaunt
         public void SendEmail(string Email, string Subject, string Message)
         {
             // Initialize WebClient class.
-            byte[] responseArray = null;
             // Encoding.ASCII turns any non-ASCII character into '?'.
             byte[] data = null;
             WebClient client = new WebClient();
@@ -817,7 +816,7 @@ namespace VirtualHaunt
             client.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 
             // Post Data to the mail script
-            using (client) responseArray = client.UploadData(VirtualHaunt.Properties.Settings.Default.MailUrl, "POST", data);
+            using (client) client.UploadData(VirtualHaunt.Properties.Settings.Default.MailUrl, "POST", data);
         }
     }
 }
