@@ -708,7 +708,7 @@ namespace VirtualHaunt
             // This uses a 45° field of view (0.7853 rad ≈ π/4). The aspect ratio follows the
             // picture box, for example 684 / 438 ≈ 1.56. Anything closer than 0.1 or farther than
             // 100 units is clipped.
-            dev.SetTransform(TransformState.Projection, Matrix.PerspectiveFovLH(0.7853f, (float)picBox3D.Width / (float)picBox3D.Height, 0.1f, 100.0f));
+            dev.SetTransform(TransformState.Projection, Matrix.PerspectiveFovLH(0.7853f, (float)picBox3D.Width / picBox3D.Height, 0.1f, 100.0f));
 
             // Turn on ambient lighting 
             dev.SetRenderState(RenderState.Ambient, Color.White.ToArgb());
@@ -723,14 +723,13 @@ namespace VirtualHaunt
             dev.SetRenderState<Cull>(RenderState.CullMode, Cull.None);
 
             // Turn on the directional light 0
-            var directionlVector = new Vector3(0, -0.05f, 1);
             // Two directional lights in roughly opposite directions: one shines into the scene
             // along +Z tilted slightly down, the other back along -Z. Together with culling off,
             // faces are lit from either side.
             var light = new Light
             {
                 Type = LightType.Directional,
-                Direction = directionlVector,
+                Direction = new Vector3(0, -0.05f, 1),
                 Diffuse = Color.LightBlue
             };
 
